@@ -1,0 +1,370 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace RALTATRA.SDK.UCBioBSP
+{
+    public partial class UCBioAPI
+    {
+        /// <summary>
+        /// Export Class
+        /// </summary>
+        public class Export
+        {
+            #region PInvoke Structure Class
+
+            /// <summary>
+            /// Native layouts for exported templates and audit images. The native side owns the
+            /// pointers until the matching Free call.
+            /// </summary>
+            internal struct _UCBioAPI_IMAGE_DATA
+            {
+                internal uint Length;
+                internal unsafe byte* Data;
+            }
+            internal struct _UCBioAPI_AUDIT_DATA
+            {
+                internal UInt32 Length;
+                internal byte FingerID;
+                internal unsafe _UCBioAPI_IMAGE_DATA* Image;
+            }
+
+            /// <summary>
+            /// The audit data holds FingerNum entries, each with SamplesPerFinger images of
+            /// ImageWidth by ImageHeight.
+            /// </summary>
+            internal struct _UCBioAPI_EXPORT_AUDIT_DATA
+            {
+                internal UInt32 Length;
+                internal byte FingerNum;
+                internal byte SamplesPerFinger;
+                internal UInt32 ImageWidth;
+                internal UInt32 ImageHeight;
+                internal unsafe _UCBioAPI_AUDIT_DATA* AuditData;
+                internal UInt32 Reserved;
+            }
+
+            internal struct _UCBioAPI_TEMPLATE_BLOCK
+            {
+                internal uint Length;
+                internal unsafe byte* Data;
+            }
+            internal struct _UCBioAPI_FINGER_BLOCK
+            {
+                internal uint Length;
+                internal byte FingerID;
+                internal unsafe _UCBioAPI_TEMPLATE_BLOCK* Template;
+            }
+            /// <summary>
+            /// FingerInfo points to FingerNum blocks, each holding SamplesPerFinger templates.
+            /// </summary>
+            internal struct _UCBioAPI_EXPORT_DATA
+            {
+                internal UInt32 Length;
+                internal UInt32 TemplateType;   // UCBioAPI_TEMPLATE_TYPE Type
+                internal byte FingerNum;
+                internal byte DefaultFingerID;
+                internal byte SamplesPerFinger;
+                internal byte Reserved;
+                internal unsafe _UCBioAPI_FINGER_BLOCK* FingerInfo;
+            }
+            #endregion
+
+            #region UCBioAPI Class Structure
+
+            /// <summary>
+            /// Managed copies of the export layouts. Arrays replace the native pointers and lengths
+            /// come from the array sizes.
+            /// </summary>
+            public struct AUDIT_DATA
+            {
+                public Byte FingerID;
+                public IMAGE_DATA[] Image;
+            }
+
+            public struct EXPORT_AUDIT_DATA
+            {
+                public Byte FingerNum;
+                public Byte SamplesPerFinger;
+                public UInt32 ImageWidth;
+                public UInt32 ImageHeight;
+                public AUDIT_DATA[] AuditData;
+                public UInt32 Reserved;
+            }
+
+            public struct IMAGE_DATA
+            {
+                public byte[] Data;
+            }
+
+            public struct TEMPLATE_BLOCK
+            {
+                public byte[] Data;
+            }
+
+            public struct FINGER_BLOCK
+            {
+                public byte FingerID;
+                public TEMPLATE_BLOCK[] Template;
+            }
+
+            public struct EXPORT_DATA
+            {
+                public UInt32 TemplateType;
+                public byte FingerNum;
+                public byte DefaultFingerID;
+                public byte SamplesPerFinger;
+                public byte Reserved;
+                public FINGER_BLOCK[] FingerInfo;
+            }
+
+            #endregion
+
+            #region DllImport
+
+            /// <summary>
+            /// Handle copied from the owning UCBioAPI. It is not freed here; the owner's finalizer
+            /// terminates it.
+            /// </summary>
+            internal UInt32 m_hUCBioBSP;
+
+            // Export functions
+            [DllImport("UCBioBSP.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "UCBioAPI_FIRToTemplate")]
+            static extern unsafe UInt32 UCBioAPI_FIRToTemplate(UInt32 hHandle, _UCBioAPI_INPUT_FIR* piFIR, _UCBioAPI_EXPORT_DATA* pExportData, Type.TEMPLATE_TYPE nExportType);
+
+            [DllImport("UCBioBSP.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "UCBioAPI_TemplateToFIR")]
+            static extern unsafe UInt32 UCBioAPI_TemplateToFIR(UInt32 hHandle, byte* pFDxData, UInt32 nFDxDataSize, UInt32 nFDxDataType, UInt16 nPurpose, UInt32* phProcessedFIR);
+
+            /// <summary>
+            /// The managed name differs from the native entry point it is bound to; EntryPoint
+            /// decides which export is called.
+            /// </summary>
+            [DllImport("UCBioBSP.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "UCBioAPI_TemplateToFIRPEx")]
+            static extern unsafe UInt32 UCBioAPI_TemplateToFIREx(UInt32 hHandle, byte* pFDxData, UInt32 nFDxDataSize, UInt32 nFDxTemplateSize, UInt32 nFDxDataType, UInt16 nPurpose, UInt32* phProcessedFIR);
+
+            [DllImport("UCBioBSP.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "UCBioAPI_ImportDataToFIR")]
+            static extern unsafe UInt32 UCBioAPI_ImportDataToFIR(UInt32 hHandle, _UCBioAPI_EXPORT_DATA* pExportData, UInt16 nPurpose, UInt32* phProcessedFIR);
+
+            [DllImport("UCBioBSP.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "UCBioAPI_ImportDataToFIREx")]
+            static extern unsafe UInt32 UCBioAPI_ImportDataToFIREx(UInt32 hHandle, _UCBioAPI_EXPORT_DATA* pExportData, UInt16 nPurpose, UInt16 nDataType, UInt32* phProcessedFIR, void* pReserved);
+
+            [DllImport("UCBioBSP.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "UCBioAPI_FreeExportData")]
+            static extern unsafe UInt32 UCBioAPI_FreeExportData(_UCBioAPI_EXPORT_DATA* pExportData);
+
+            [DllImport("UCBioBSP.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "UCBioAPI_ImportBioAPIOpaqueToFIRHandle")]
+            static extern unsafe UInt32 UCBioAPI_ImportBioAPIOpaqueToFIRHandle(UInt32 hHandle, byte* pBioAPIOpaqueData, UInt32* phFIR, void* oReserved);
+
+            [DllImport("UCBioBSP.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "UCBioAPI_AuditFIRToImage")]
+            static extern unsafe UInt32 UCBioAPI_AuditFIRToImage(UInt32 hHandle, _UCBioAPI_INPUT_FIR* piAuditFIR, _UCBioAPI_EXPORT_AUDIT_DATA* pExportAuditData);
+
+            [DllImport("UCBioBSP.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "UCBioAPI_ImageToAuditFIR")]
+            static extern unsafe UInt32 UCBioAPI_ImageToAuditFIR(UInt32 hHandle, _UCBioAPI_EXPORT_AUDIT_DATA* pExportAuditData, UInt32* phAuditFIR);
+
+            [DllImport("UCBioBSP.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "UCBioAPI_FreeExportAuditData")]
+            static extern unsafe UInt32 UCBioAPI_FreeExportAuditData(_UCBioAPI_EXPORT_AUDIT_DATA* pExportAuditData);
+
+            #endregion
+
+            #region UCBioAPI Library Function
+
+            public Export(UCBioAPI UCBioBSP)
+            {
+                // Copies only the handle value, so this object becomes unusable if the source
+                // UCBioAPI terminates first.
+                this.m_hUCBioBSP = UCBioBSP.m_hUCBioBSP;
+            }
+
+            /// <summary>
+            /// Function that extracts templates from a FIR
+            /// </summary>
+            /// <param name="CapturedFIR">Handle of a captured FIR</param>
+            /// <param name="ExportData">Template data extracted from a FIR(외부참조)</param>
+            /// <param name="ExportType">Type of a template</param>
+            /// <returns>에러코드(0:에러 없음, 이외:에러 상세코드)</returns>
+            public UInt32 FIRToTemplate(Type.HFIR CapturedFIR, out EXPORT_DATA ExportData, Type.TEMPLATE_TYPE ExportType)
+            {
+                // Unlike the Verify wrappers, a null CapturedFIR is still wrapped in a non-null
+                // INPUT_FIR.
+                Type.INPUT_FIR newFIR = new Type.INPUT_FIR();
+                newFIR.Form = Type.INPUT_FIR_FORM.HANDLE;
+                newFIR.InputFIR.FIRinBSP = CapturedFIR;
+
+                return FIRToTemplate(newFIR, out ExportData, ExportType);
+            }
+
+            /// <summary>
+            /// Function that extracts templates from a FIR
+            /// </summary>
+            /// <param name="CapturedFIR">Handle of a captured FIR</param>
+            /// <param name="ExportData">Template data extracted from a FIR(외부참조)</param>
+            /// <param name="ExportType">Type of a template</param>
+            /// <returns>에러코드(0:에러 없음, 이외:에러 상세코드)</returns>
+            public UInt32 FIRToTemplate(Type.FIR CapturedFIR, out EXPORT_DATA ExportData, Type.TEMPLATE_TYPE ExportType)
+            {
+                Type.INPUT_FIR newFIR = new Type.INPUT_FIR();
+                newFIR.Form = Type.INPUT_FIR_FORM.FULLFIR;
+                newFIR.InputFIR.FIR = CapturedFIR;
+
+                return FIRToTemplate(newFIR, out ExportData, ExportType);
+            }
+
+            /// <summary>
+            /// Function that extracts templates from a FIR
+            /// </summary>
+            /// <param name="CapturedFIR">Handle of a captured FIR</param>
+            /// <param name="ExportData">Template data extracted from a FIR(외부참조)</param>
+            /// <param name="ExportType">Type of a template</param>
+            /// <returns>에러코드(0:에러 없음, 이외:에러 상세코드)</returns>
+            public UInt32 FIRToTemplate(Type.FIR_TEXTENCODE CapturedFIR, out EXPORT_DATA ExportData, Type.TEMPLATE_TYPE ExportType)
+            {
+                Type.INPUT_FIR newFIR = new Type.INPUT_FIR();
+                newFIR.Form = Type.INPUT_FIR_FORM.TEXTENCODE;
+                newFIR.InputFIR.TextFIR = CapturedFIR;
+
+                return FIRToTemplate(newFIR, out ExportData, ExportType);
+            }
+
+            /// <summary>
+            /// Function that opens the FIR handle from the FDx SDK Pro for Windows(Opaque) data.
+            /// </summary>
+            /// <param name="BioAPIOpaqueData">FDx SDK Pro for Windows BioAPIOpaqueData</param>
+            /// <param name="FIR">FIR 핸들(외부참조)</param>
+            /// <returns>에러코드(0:에러 없음, 이외:에러 상세코드)</returns>
+            public unsafe UInt32 ImportBioAPIOpaqueToFIRHandle(byte[] BioAPIOpaqueData, out Type.HFIR FIR)
+            {
+                UInt32 ret = 0;
+                FIR = null;
+                UInt32 Handle = 0;
+
+                // The managed bytes are copied to the stack so native code gets a fixed pointer;
+                // stack use grows with the input length.
+                byte* ptrBioAPIOpaqueData = stackalloc byte[BioAPIOpaqueData.Length];
+                Marshal.Copy(BioAPIOpaqueData, 0, (IntPtr)ptrBioAPIOpaqueData, BioAPIOpaqueData.Length);
+
+                ret = UCBioAPI_ImportBioAPIOpaqueToFIRHandle(m_hUCBioBSP, ptrBioAPIOpaqueData, &Handle, null);
+                // A handle object is created only on success, so FIR stays null on failure.
+                if (ret == Error.NONE)
+                {
+                    FIR = new Type.HFIR(Handle);
+                }
+                return ret;
+            }
+
+            /// <summary>
+            /// Function that makes the FIR handle by using predefined fingerprint template data
+            /// </summary>
+            /// <param name="FDxData">Predefined fingerprint template data</param>
+            /// <param name="FDxDataType">Data type</param>
+            /// <param name="Purpose">Purpose</param>
+            /// <param name="ProcessedFIR">메모리 점유가 null인 HFIR핸들(외부참조)</param>
+            /// <returns>에러코드(0:에러 없음, 이외:에러 상세코드)</returns>
+            public unsafe UInt32 TemplateToFIR(byte[] FDxData, Type.TEMPLATE_TYPE FDxDataType, Type.FIR_PURPOSE Purpose, out Type.HFIR ProcessedFIR)
+            {
+                UInt32 ret = 0;
+                ProcessedFIR = null;
+                UInt32 Handle = 0;
+
+                // Copied onto the stack, and the full array length is passed as the data size.
+                byte* ptrFDxData = stackalloc byte[FDxData.Length];
+                Marshal.Copy(FDxData, 0, (IntPtr)ptrFDxData, FDxData.Length);
+
+                // The template type and purpose are passed to native code as plain numbers by
+                // cast.
+                ret = UCBioAPI_TemplateToFIR(m_hUCBioBSP, ptrFDxData, (UInt32)FDxData.Length, (UInt32)FDxDataType, (UInt16)Purpose, &Handle);
+                if (ret == Error.NONE)
+                {
+                    ProcessedFIR = new Type.HFIR(Handle);
+                }
+                return ret;
+            }
+
+            /// <summary>
+            /// Function that makes the FIR handle by using predefined fingerprint template data
+            /// </summary>
+            /// <param name="FDxData">Predefined fingerprint template data</param>
+            /// <param name="FDxTemplateSize">Specific Template Size</param>
+            /// <param name="FDxDataType">Data type</param>
+            /// <param name="Purpose">Purpose</param>
+            /// <param name="ProcessedFIR">메모리 점유가 null인 HFIR핸들(외부참조)</param>
+            /// <returns>에러코드(0:에러 없음, 이외:에러 상세코드)</returns>
+            public unsafe UInt32 TemplateToFIREx(byte[] FDxData, UInt32 FDxTemplateSize, Type.TEMPLATE_TYPE FDxDataType, Type.FIR_PURPOSE Purpose, out Type.HFIR ProcessedFIR)
+            {
+                UInt32 ret = 0;
+                ProcessedFIR = null;
+                UInt32 Handle = 0;
+
+                byte* ptrFDxData = stackalloc byte[FDxData.Length];
+                Marshal.Copy(FDxData, 0, (IntPtr)ptrFDxData, FDxData.Length);
+
+                // FDxTemplateSize is passed separately from the buffer length, so one buffer can
+                // hold several templates of that size.
+                ret = UCBioAPI_TemplateToFIREx(m_hUCBioBSP, ptrFDxData, (UInt32)FDxData.Length, FDxTemplateSize, (UInt32)FDxDataType, (UInt16)Purpose, &Handle);
+                if (ret == 0)
+                {
+                    ProcessedFIR = new Type.HFIR(Handle);
+                }
+                return ret;
+            }
+
+            /// <summary>
+            /// Function that imports data from HSP.EXE
+            /// </summary>
+            /// <param name="ExportData">Predefined group of template data</param>
+            /// <param name="Purpose">Purpose</param>
+            /// <param name="ProcessedFIR">FIR whose memory ownership is BSP.</param>
+            /// <returns>에러코드(0:에러 없음, 이외:에러 상세코드)</returns>
+            public UInt32 ImportDataToFIR(EXPORT_DATA ExportData, Type.FIR_PURPOSE Purpose, out Type.HFIR ProcessedFIR)
+            {
+                // Delegates to the Ex form with the PROCESSED data type.
+                return ImportDataToFIREx(ExportData, Purpose, Type.FIR_DATA_TYPE.PROCESSED, out ProcessedFIR);
+            }
+
+            /// <summary>
+            /// Function that makes the Audit Data handle by using predefined fingerprint audit data
+            /// </summary>
+            /// <param name="AuditFIR">Predefined fingerprint audit data.</param>
+            /// <param name="ExportAuditData">Fingerprint audit data (pData ownership is SDK)</param>
+            /// <returns>에러코드(0:에러 없음, 이외:에러 상세코드)</returns>
+            public uint AuditFIRToImage(Type.HFIR AuditFIR, out EXPORT_AUDIT_DATA ExportAuditData)
+            {
+                Type.INPUT_FIR newFIR = new Type.INPUT_FIR();
+                newFIR.Form = Type.INPUT_FIR_FORM.HANDLE;
+                newFIR.InputFIR.FIRinBSP = AuditFIR;
+
+                // A null audit FIR becomes a null INPUT_FIR.
+                return AuditFIRToImage((AuditFIR != null) ? newFIR : null, out ExportAuditData);
+            }
+
+            /// <summary>
+            /// Function that makes the Audit Data handle by using predefined fingerprint audit data
+            /// </summary>
+            /// <param name="AuditFIR">Predefined fingerprint audit data.</param>
+            /// <param name="ExportAuditData">Fingerprint audit data (pData ownership is SDK)</param>
+            /// <returns>에러코드(0:에러 없음, 이외:에러 상세코드)</returns>
+            public uint AuditFIRToImage(Type.FIR AuditFIR, out EXPORT_AUDIT_DATA ExportAuditData)
+            {
+                Type.INPUT_FIR newFIR = new Type.INPUT_FIR();
+                newFIR.Form = Type.INPUT_FIR_FORM.FULLFIR;
+                newFIR.InputFIR.FIR = AuditFIR;
+
+                return AuditFIRToImage((AuditFIR != null) ? newFIR : null, out ExportAuditData);
+            }
+
+            /// <summary>
+            /// Function that makes the Audit Data handle by using predefined fingerprint audit data
+            /// </summary>
+            /// <param name="AuditFIR">Predefined fingerprint audit data.</param>
+            /// <param name="ExportAuditData">Fingerprint audit data (pData ownership is SDK)</param>
+            /// <returns>에러코드(0:에러 없음, 이외:에러 상세코드)</returns>
+            public uint AuditFIRToImage(Type.FIR_TEXTENCODE AuditFIR, out EXPORT_AUDIT_DATA ExportAuditData)
+            {
+                Type.INPUT_FIR newFIR = new Type.INPUT_FIR();
+                newFIR.Form = Type.INPUT_FIR_FORM.TEXTENCODE;
+                newFIR.InputFIR.TextFIR = AuditFIR;
+
+                return AuditFIRToImage((AuditFIR != null) ? newFIR : null, out ExportAuditData);
+            }
+
+            #endregion
+        }
+    }
+}

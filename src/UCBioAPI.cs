@@ -303,6 +303,66 @@ namespace RALTATRA.SDK.UCBioBSP
         }
 
         /// <summary>
+        /// 장치 열거 함수(UCBioBSP_ex Interface API중 하나)
+        /// </summary>
+        /// <param name="NumDevice">장치 개수(외부참조)</param>
+        /// <param name="DeviceID">장치 ID 리스트(외부참조)</param>
+        /// <param name="DeviceInfoEx">장치 정보 구조체 리스트(외부참조)</param>
+        /// <param name="nReserved">Reserved(Last version : 0)</param>
+        /// <returns>에러코드(0:에러 없음, 이외:에러 상세코드)</returns>
+        public unsafe UInt32 EnumerateDeviceEx(out UInt32 NumDevice, out Int16[] DeviceID, out Type.DEVICE_INFO_EX[] DeviceInfoEx, UInt32 nReserved)
+        {
+            UInt32 ret = 0;
+            UInt32 Num = 0;
+            Int16* ptrDeviceID = null;
+            UCBioAPI._UCBioAPI_DEVICE_INFO_EX* ptrDeviceInfoEx = null;
+
+            // The native side owns both arrays; only their contents are copied here.
+            ret = UCBioAPI_EnumerateDeviceEx(m_hUCBioBSP, &Num, &ptrDeviceID, &ptrDeviceInfoEx, nReserved, null);
+            if (ret != Error.NONE)
+                Num = 0;
+
+            NumDevice = Num;
+            DeviceID = new Int16[Num];
+            DeviceInfoEx = new Type.DEVICE_INFO_EX[Num];
+            for (int i = 0; i < Num; i++)
+            {
+                UCBioAPI._UCBioAPI_DEVICE_INFO_EX* info = &ptrDeviceInfoEx[i];
+                DeviceID[i] = ptrDeviceID[i];
+                DeviceInfoEx[i].NameID = info->NameID;
+                DeviceInfoEx[i].Instance = info->Instance;
+                // The character fields are fixed-size and zero-terminated when shorter.
+                DeviceInfoEx[i].Name = ConvertDeviceString(&info->Name01, 64);
+                DeviceInfoEx[i].Description = ConvertDeviceString(&info->Description001, 256);
+                DeviceInfoEx[i].Dll = ConvertDeviceString(&info->Dll01, 64);
+                DeviceInfoEx[i].Sys = ConvertDeviceString(&info->Sys01, 64);
+                DeviceInfoEx[i].Brightness = info->Brightness;
+                DeviceInfoEx[i].Contrast = info->Contrast;
+                DeviceInfoEx[i].Gain = info->Gain;
+                DeviceInfoEx[i].Reserved1 = info->Reserved01;
+                DeviceInfoEx[i].Reserved2 = info->Reserved02;
+                DeviceInfoEx[i].Reserved3 = info->Reserved03;
+                DeviceInfoEx[i].Reserved4 = info->Reserved04;
+                DeviceInfoEx[i].Reserved5 = info->Reserved05;
+                DeviceInfoEx[i].Reserved6 = info->Reserved06;
+                DeviceInfoEx[i].Reserved7 = info->Reserved07;
+                DeviceInfoEx[i].Reserved8 = info->Reserved08;
+            }
+            return ret;
+        }
+
+        /// <summary>
+        /// _UCBioAPI_DEVICE_INFO_EX의 고정 길이 문자 필드를 string으로 변환해준다.
+        /// </summary>
+        private static unsafe string ConvertDeviceString(sbyte* str, int size)
+        {
+            int len = 0;
+            while (len < size && str[len] != 0)
+                len++;
+            return new string(str, 0, len);
+        }
+
+        /// <summary>
         /// 장치 접속 함수(UCBioBSP_ex Interface API중 하나)
         /// </summary>
         /// <param name="DeviceID">장치 ID</param>
@@ -639,6 +699,29 @@ namespace RALTATRA.SDK.UCBioBSP
         }
 
         /// <summary>
+        /// Function of processing the FIR extracted from fingerprint capture device
+        /// </summary>
+        /// <param name="CapturedFIR">캡쳐한 FIR(INPUT_FIR 형태)</param>
+        /// <param name="ProcessedFIR">프로세싱 된 FIR핸들(외부참조)</param>
+        /// <returns>에러코드(0:에러 없음, 이외:에러 상세코드)</returns>
+        public unsafe UInt32 Process(Type.INPUT_FIR CapturedFIR, out Type.HFIR ProcessedFIR)
+        {
+            UInt32 ret = 0;
+            ProcessedFIR = null;
+            UInt32 ResultFIR = 0;
+            UCBioAPI._UCBioAPI_INPUT_FIR* ptrCapturedFIR;
+
+            ConvertInputFIR(CapturedFIR, out ptrCapturedFIR);
+            ret = UCBioAPI_Process(m_hUCBioBSP, ptrCapturedFIR, &ResultFIR);
+            ClearInputFIR(ref ptrCapturedFIR);
+            if (ret == Error.NONE)
+            {
+                ProcessedFIR = new Type.HFIR(ResultFIR);
+            }
+            return ret;
+        }
+
+        /// <summary>
         /// Function of creating a new template.
         /// <para>If StoredTemplate is not empty, this function combines CapturedFIR and StoredTemplate to update the existing template.</para>
         /// </summary>
@@ -877,6 +960,43 @@ namespace RALTATRA.SDK.UCBioBSP
         }
 
         /// <summary>
+        /// Function of creating a new template.
+        /// <para>If StoredTemplate is not empty, this function combines CapturedFIR and StoredTemplate to update the existing template.</para>
+        /// </summary>
+        /// <param name="CapturedFIR">캡쳐한 FIR(INPUT_FIR 형태)</param>
+        /// <param name="StoredTemplate">갖고 있는 탬플릿(INPUT_FIR 형태, 참조 템플릿)</param>
+        /// <param name="NewTemplate">간신된 템플릿 핸들(외부참조)</param>
+        /// <param name="Payload">Payload</param>
+        /// <returns>에러코드(0:에러 없음, 이외:에러 상세코드)</returns>
+        public unsafe UInt32 CreateTemplate(
+            Type.INPUT_FIR CapturedFIR,
+            Type.INPUT_FIR StoredTemplate,
+            out Type.HFIR NewTemplate,
+            Type.FIR_PAYLOAD Payload)
+        {
+            UInt32 ret = 0;
+            NewTemplate = null;
+            UInt32 ResultFIR = 0;
+            UCBioAPI._UCBioAPI_INPUT_FIR* ptrCapturedFIR;
+            UCBioAPI._UCBioAPI_INPUT_FIR* ptrStoredTemplate;
+            UCBioAPI._UCBioAPI_FIR_PAYLOAD payload;
+
+            ConvertInputFIR(CapturedFIR, out ptrCapturedFIR);
+            ConvertInputFIR(StoredTemplate, out ptrStoredTemplate);
+            ConvertPayload(Payload, out payload);
+            // The payload goes in with the template; a null Payload is a null pointer.
+            ret = UCBioAPI_CreateTemplate(m_hUCBioBSP, ptrCapturedFIR, ptrStoredTemplate, &ResultFIR, (Payload != null) ? &payload : null);
+            ClearPayload(ref payload);
+            ClearInputFIR(ref ptrStoredTemplate);
+            ClearInputFIR(ref ptrCapturedFIR);
+            if (ret == Error.NONE)
+            {
+                NewTemplate = new Type.HFIR(ResultFIR);
+            }
+            return ret;
+        }
+
+        /// <summary>
         /// Function that returns whether to match or not (1:1 Match)
         /// </summary>
         /// <param name="CapturedFIR">캡쳐한 FIR핸들</param>
@@ -1101,6 +1221,36 @@ namespace RALTATRA.SDK.UCBioBSP
             newStoredTemplate.InputFIR.TextFIR = StoredTemplate;
 
             return VerifyMatch(newCapturedFIR, newStoredTemplate, out Result, Payload);
+        }
+
+        /// <summary>
+        /// Function that returns whether to match or not (1:1 Match)
+        /// </summary>
+        /// <param name="CapturedFIR">캡쳐한 FIR(INPUT_FIR 형태)</param>
+        /// <param name="StoredTemplate">갖고 있는 탬플릿(INPUT_FIR 형태, 참조 템플릿)</param>
+        /// <param name="Result">매칭결과</param>
+        /// <param name="Payload">Payload(매칭 성공시 템플릿의 Payload를 돌려받음)</param>
+        /// <returns>에러코드(0:에러 없음, 이외:에러 상세코드)</returns>
+        public unsafe UInt32 VerifyMatch(
+            Type.INPUT_FIR CapturedFIR,
+            Type.INPUT_FIR StoredTemplate,
+            out bool Result,
+            Type.FIR_PAYLOAD Payload)
+        {
+            UInt32 ret = 0;
+            Int32 Match = 0;
+            UCBioAPI._UCBioAPI_INPUT_FIR* ptrCapturedFIR;
+            UCBioAPI._UCBioAPI_INPUT_FIR* ptrStoredTemplate;
+            UCBioAPI._UCBioAPI_FIR_PAYLOAD payload = new UCBioAPI._UCBioAPI_FIR_PAYLOAD();
+
+            ConvertInputFIR(CapturedFIR, out ptrCapturedFIR);
+            ConvertInputFIR(StoredTemplate, out ptrStoredTemplate);
+            ret = UCBioAPI_VerifyMatch(m_hUCBioBSP, ptrCapturedFIR, ptrStoredTemplate, &Match, (Payload != null) ? &payload : null);
+            ClearInputFIR(ref ptrStoredTemplate);
+            ClearInputFIR(ref ptrCapturedFIR);
+            Result = (ret == Error.NONE && Match != 0);
+            ReadPayload(ref payload, Payload);
+            return ret;
         }
 
         /// <summary>
@@ -1349,6 +1499,64 @@ namespace RALTATRA.SDK.UCBioBSP
         }
 
         /// <summary>
+        /// Function that returns whether to match or not (1:1 Match)
+        /// </summary>
+        /// <param name="CapturedFIR">캡쳐한 FIR(INPUT_FIR 형태)</param>
+        /// <param name="StoredTemplate">갖고 있는 탬플릿(INPUT_FIR 형태, 참조 템플릿)</param>
+        /// <param name="Result">매칭결과</param>
+        /// <param name="Payload">Payload(매칭 성공시 템플릿의 Payload를 돌려받음)</param>
+        /// <param name="MatchOption0">MatchOption0 구조체</param>
+        /// <returns>에러코드(0:에러 없음, 이외:에러 상세코드)</returns>
+        public unsafe UInt32 VerifyMatchEx(
+            Type.INPUT_FIR CapturedFIR,
+            Type.INPUT_FIR StoredTemplate,
+            out bool Result,
+            Type.FIR_PAYLOAD Payload,
+            Type.MATCH_OPTION_0 MatchOption0)
+        {
+            UInt32 ret = 0;
+            Int32 Match = 0;
+            UCBioAPI._UCBioAPI_INPUT_FIR* ptrCapturedFIR;
+            UCBioAPI._UCBioAPI_INPUT_FIR* ptrStoredTemplate;
+            UCBioAPI._UCBioAPI_FIR_PAYLOAD payload = new UCBioAPI._UCBioAPI_FIR_PAYLOAD();
+            UCBioAPI._UCBioAPI_MATCH_OPTION_0 option = new UCBioAPI._UCBioAPI_MATCH_OPTION_0();
+
+            if (MatchOption0 != null)
+            {
+                option.StructureType = MatchOption0.StructureType;
+                // NoMatchFinger is in FINGER_ID order, 0 (unknown) to 10 (left little).
+                option.NoMatchFinger_Unknown = MatchOption0.NoMatchFinger[0];
+                option.NoMatchFinger_RT = MatchOption0.NoMatchFinger[1];
+                option.NoMatchFinger_RI = MatchOption0.NoMatchFinger[2];
+                option.NoMatchFinger_RM = MatchOption0.NoMatchFinger[3];
+                option.NoMatchFinger_RR = MatchOption0.NoMatchFinger[4];
+                option.NoMatchFinger_RL = MatchOption0.NoMatchFinger[5];
+                option.NoMatchFinger_LT = MatchOption0.NoMatchFinger[6];
+                option.NoMatchFinger_LI = MatchOption0.NoMatchFinger[7];
+                option.NoMatchFinger_LM = MatchOption0.NoMatchFinger[8];
+                option.NoMatchFinger_LR = MatchOption0.NoMatchFinger[9];
+                option.NoMatchFinger_LL = MatchOption0.NoMatchFinger[10];
+                option.Reserved1 = MatchOption0.Reserved1;
+                option.Reserved2 = MatchOption0.Reserved2;
+                option.Reserved3 = MatchOption0.Reserved3;
+                option.Reserved4 = MatchOption0.Reserved4;
+                option.Reserved5 = MatchOption0.Reserved5;
+                option.Reserved6 = MatchOption0.Reserved6;
+                option.Reserved7 = MatchOption0.Reserved7;
+                option.Reserved8 = MatchOption0.Reserved8;
+            }
+
+            ConvertInputFIR(CapturedFIR, out ptrCapturedFIR);
+            ConvertInputFIR(StoredTemplate, out ptrStoredTemplate);
+            ret = UCBioAPI_VerifyMatchEx(m_hUCBioBSP, ptrCapturedFIR, ptrStoredTemplate, &Match, (Payload != null) ? &payload : null, (MatchOption0 != null) ? &option : null);
+            ClearInputFIR(ref ptrStoredTemplate);
+            ClearInputFIR(ref ptrCapturedFIR);
+            Result = (ret == Error.NONE && Match != 0);
+            ReadPayload(ref payload, Payload);
+            return ret;
+        }
+
+        /// <summary>
         /// In Enroll process, fingerprint is captured and registered. This function returns the new template returned from the capture process.
         /// <para> Front - end sends its data to back - end server by using this function.</para>
         /// </summary>
@@ -1462,6 +1670,44 @@ namespace RALTATRA.SDK.UCBioBSP
             // This overload takes an INPUT_FIR the caller has already tagged, and forwards it
             // unchanged.
             return Enroll_Core(StoredTemplate, out NewTemplate, Payload, Timeout, AuditData, WindowOption);
+        }
+
+        /// <summary>
+        /// Enroll 공통 처리: INPUT_FIR, Payload, WINDOW_OPTION을 Pinvoke형태로 변환하여 UCBioAPI_Enroll을 호출한다.
+        /// </summary>
+        private unsafe UInt32 Enroll_Core(
+            Type.INPUT_FIR StoredTemplate,
+            out Type.HFIR NewTemplate,
+            Type.FIR_PAYLOAD Payload,
+            int Timeout,
+            Type.HFIR AuditData,
+            Type.WINDOW_OPTION WindowOption)
+        {
+            UInt32 ret = 0;
+            NewTemplate = null;
+            UInt32 ResultFIR = 0;
+            UInt32 AuditFIR = 0;
+            UCBioAPI._UCBioAPI_INPUT_FIR* ptrStoredTemplate;
+            UCBioAPI._UCBioAPI_FIR_PAYLOAD payload;
+            UCBioAPI._UCBioAPI_WINDOW_OPTION option;
+
+            ConvertInputFIR(StoredTemplate, out ptrStoredTemplate);
+            ConvertPayload(Payload, out payload);
+            ConvertWindowOption(WindowOption, out option);
+            // The audit handle is asked for only when the caller gave an AuditData object to receive it.
+            ret = UCBioAPI_Enroll(m_hUCBioBSP, ptrStoredTemplate, &ResultFIR, (Payload != null) ? &payload : null, Timeout, (AuditData != null) ? &AuditFIR : null, &option);
+            // The callbacks' delegates must outlive the native call that may invoke them.
+            GC.KeepAlive(WindowOption);
+            ClearWindowOption(ref option);
+            ClearPayload(ref payload);
+            ClearInputFIR(ref ptrStoredTemplate);
+            if (ret == Error.NONE)
+            {
+                NewTemplate = new Type.HFIR(ResultFIR);
+                if (AuditData != null)
+                    AuditData.hFIR = AuditFIR;
+            }
+            return ret;
         }
 
         /// <summary>
@@ -1611,6 +1857,31 @@ namespace RALTATRA.SDK.UCBioBSP
         }
 
         /// <summary>
+        /// Verify 공통 처리: INPUT_FIR, WINDOW_OPTION을 Pinvoke형태로 변환하여 UCBioAPI_Verify를 호출한다.
+        /// </summary>
+        private unsafe UInt32 Verify_Core(Type.INPUT_FIR StoredTemplate, out bool Result, Type.FIR_PAYLOAD Payload, int Timeout, Type.HFIR AuditData, Type.WINDOW_OPTION WindowOption)
+        {
+            UInt32 ret = 0;
+            Int32 Match = 0;
+            UInt32 AuditFIR = 0;
+            UCBioAPI._UCBioAPI_INPUT_FIR* ptrStoredTemplate;
+            UCBioAPI._UCBioAPI_FIR_PAYLOAD payload = new UCBioAPI._UCBioAPI_FIR_PAYLOAD();
+            UCBioAPI._UCBioAPI_WINDOW_OPTION option;
+
+            ConvertInputFIR(StoredTemplate, out ptrStoredTemplate);
+            ConvertWindowOption(WindowOption, out option);
+            ret = UCBioAPI_Verify(m_hUCBioBSP, ptrStoredTemplate, &Match, (Payload != null) ? &payload : null, Timeout, (AuditData != null) ? &AuditFIR : null, &option);
+            GC.KeepAlive(WindowOption);
+            ClearWindowOption(ref option);
+            ClearInputFIR(ref ptrStoredTemplate);
+            Result = (ret == Error.NONE && Match != 0);
+            if (ret == Error.NONE && AuditData != null)
+                AuditData.hFIR = AuditFIR;
+            ReadPayload(ref payload, Payload);
+            return ret;
+        }
+
+        /// <summary>
         /// UCBioAPI_WINDOW_OPTION을 Pinvoke형태로 변환해준다.
         /// </summary>
         private unsafe void ConvertWindowOption(Type.WINDOW_OPTION WindowOption, out UCBioAPI._UCBioAPI_WINDOW_OPTION info)
@@ -1637,10 +1908,10 @@ namespace RALTATRA.SDK.UCBioBSP
 
                 if (WindowOption.CaptureCallBackInfo != null)
                 {
-                    // The 20-byte stack buffer is a staging area: StructureToPtr turns the
-                    // delegate into a native function pointer, and PtrToStructure reads it back in
-                    // native layout.
-                    byte* ptrCallBackInfo = stackalloc byte[20];
+                    // The stack buffer, the size of the native callback record (24 bytes on a
+                    // 64-bit machine), is a staging area: StructureToPtr turns the delegate into a
+                    // native function pointer, and PtrToStructure reads it back in native layout.
+                    byte* ptrCallBackInfo = stackalloc byte[sizeof(UCBioAPI._UCBioAPI_CALLBACK_INFO)];
                     // The true argument runs DestroyStructure on the buffer first, so that buffer
                     // must hold a layout-compatible value.
                     Marshal.StructureToPtr(WindowOption.CaptureCallBackInfo, (IntPtr)ptrCallBackInfo, true);
@@ -1648,7 +1919,7 @@ namespace RALTATRA.SDK.UCBioBSP
                 }
                 if (WindowOption.FinishCallBackInfo != null)
                 {
-                    byte* ptrFinishCallBackInfo = stackalloc byte[20];
+                    byte* ptrFinishCallBackInfo = stackalloc byte[sizeof(UCBioAPI._UCBioAPI_CALLBACK_INFO)];
                     // Same staging as the capture callback, for the callback that fires once
                     // capture is finished.
                     Marshal.StructureToPtr(WindowOption.FinishCallBackInfo, (IntPtr)ptrFinishCallBackInfo, true);
@@ -1698,6 +1969,116 @@ namespace RALTATRA.SDK.UCBioBSP
                 System.Runtime.InteropServices.Marshal.FreeHGlobal((System.IntPtr)info.CancelMsg);
             if (info.Option2 != null)
                 System.Runtime.InteropServices.Marshal.FreeHGlobal((System.IntPtr)info.Option2);
+        }
+
+        /// <summary>
+        /// Type.INPUT_FIR을 Pinvoke형태로 변환해준다. Export, FastSearch도 같이 사용한다.
+        /// </summary>
+        internal static unsafe void ConvertInputFIR(Type.INPUT_FIR InputFIR, out UCBioAPI._UCBioAPI_INPUT_FIR* info)
+        {
+            // The native struct and the member it points to live in unmanaged memory until
+            // ClearInputFIR. A null INPUT_FIR, or one whose member named by Form is null, is a
+            // null pointer.
+            info = null;
+            if (InputFIR == null)
+                return;
+
+            void* member = null;
+            if (InputFIR.Form == Type.INPUT_FIR_FORM.HANDLE && InputFIR.InputFIR.FIRinBSP != null)
+            {
+                UInt32* ptrHandle = (UInt32*)Marshal.AllocHGlobal(sizeof(UInt32)).ToPointer();
+                *ptrHandle = InputFIR.InputFIR.FIRinBSP.hFIR;
+                member = ptrHandle;
+            }
+            else if (InputFIR.Form == Type.INPUT_FIR_FORM.FULLFIR && InputFIR.InputFIR.FIR != null)
+            {
+                Type.FIR FIR = InputFIR.InputFIR.FIR;
+                UCBioAPI._UCBioAPI_FIR* ptrFIR = (UCBioAPI._UCBioAPI_FIR*)Marshal.AllocHGlobal(sizeof(UCBioAPI._UCBioAPI_FIR)).ToPointer();
+                ptrFIR->Format = FIR.Format;
+                ptrFIR->Header = FIR.Header;
+                ptrFIR->Data = (byte*)Marshal.AllocHGlobal(FIR.Data.Length).ToPointer();
+                Marshal.Copy(FIR.Data, 0, (IntPtr)ptrFIR->Data, FIR.Data.Length);
+                member = ptrFIR;
+            }
+            else if (InputFIR.Form == Type.INPUT_FIR_FORM.TEXTENCODE && InputFIR.InputFIR.TextFIR != null)
+            {
+                Type.FIR_TEXTENCODE TextFIR = InputFIR.InputFIR.TextFIR;
+                UCBioAPI._UCBioAPI_FIR_TEXTENCODE* ptrTextFIR = (UCBioAPI._UCBioAPI_FIR_TEXTENCODE*)Marshal.AllocHGlobal(sizeof(UCBioAPI._UCBioAPI_FIR_TEXTENCODE)).ToPointer();
+                // Wide text goes as UTF-16 and narrow text as ANSI, as GetTextFIRFromHandle reads them.
+                ptrTextFIR->IsWideChar = TextFIR.IsWideChar ? 1 : 0;
+                ptrTextFIR->TextFIR = (sbyte*)(TextFIR.IsWideChar ? Marshal.StringToHGlobalUni(TextFIR.TextFIR) : Marshal.StringToHGlobalAnsi(TextFIR.TextFIR)).ToPointer();
+                member = ptrTextFIR;
+            }
+            else if (InputFIR.Form == Type.INPUT_FIR_FORM.HANDLE || InputFIR.Form == Type.INPUT_FIR_FORM.FULLFIR || InputFIR.Form == Type.INPUT_FIR_FORM.TEXTENCODE)
+            {
+                return;
+            }
+
+            // An unknown Form is passed on as it is, for the native side to refuse.
+            info = (UCBioAPI._UCBioAPI_INPUT_FIR*)Marshal.AllocHGlobal(sizeof(UCBioAPI._UCBioAPI_INPUT_FIR)).ToPointer();
+            info->Form = (byte)InputFIR.Form;
+            info->InputFIR.FIR = member;
+        }
+
+        /// <summary>
+        /// Type.INPUT_FIR Pinvoke형태를 Clear해준다.
+        /// </summary>
+        internal static unsafe void ClearInputFIR(ref UCBioAPI._UCBioAPI_INPUT_FIR* info)
+        {
+            if (info == null)
+                return;
+            if (info->InputFIR.FIR != null)
+            {
+                if (info->Form == (byte)Type.INPUT_FIR_FORM.FULLFIR)
+                    Marshal.FreeHGlobal((IntPtr)((UCBioAPI._UCBioAPI_FIR*)info->InputFIR.FIR)->Data);
+                else if (info->Form == (byte)Type.INPUT_FIR_FORM.TEXTENCODE)
+                    Marshal.FreeHGlobal((IntPtr)info->InputFIR.TextFIR->TextFIR);
+                Marshal.FreeHGlobal((IntPtr)info->InputFIR.FIR);
+            }
+            Marshal.FreeHGlobal((IntPtr)info);
+            info = null;
+        }
+
+        /// <summary>
+        /// Type.FIR_PAYLOAD를 Pinvoke형태로 변환해준다.
+        /// </summary>
+        private static unsafe void ConvertPayload(Type.FIR_PAYLOAD Payload, out UCBioAPI._UCBioAPI_FIR_PAYLOAD info)
+        {
+            // The text becomes a zero-terminated ANSI copy; Length counts its bytes without the
+            // terminator.
+            info = new UCBioAPI._UCBioAPI_FIR_PAYLOAD();
+            if (Payload != null && Payload.Data != null)
+            {
+                info.Data = (byte*)Marshal.StringToHGlobalAnsi(Payload.Data).ToPointer();
+                while (info.Data[info.Length] != 0)
+                    info.Length++;
+            }
+        }
+
+        /// <summary>
+        /// Type.FIR_PAYLOAD Pinvoke형태를 Clear해준다.
+        /// </summary>
+        private static unsafe void ClearPayload(ref UCBioAPI._UCBioAPI_FIR_PAYLOAD info)
+        {
+            if (info.Data != null)
+                Marshal.FreeHGlobal((IntPtr)info.Data);
+            info.Data = null;
+            info.Length = 0;
+        }
+
+        /// <summary>
+        /// 매칭 결과로 native가 돌려준 Payload를 Payload.Data에 복사하고 native 메모리를 해제한다.
+        /// </summary>
+        private static unsafe void ReadPayload(ref UCBioAPI._UCBioAPI_FIR_PAYLOAD info, Type.FIR_PAYLOAD Payload)
+        {
+            if (Payload != null && info.Data != null)
+            {
+                Payload.Data = Marshal.PtrToStringAnsi((IntPtr)info.Data, (int)info.Length);
+                fixed (UCBioAPI._UCBioAPI_FIR_PAYLOAD* ptrPayload = &info)
+                {
+                    UCBioAPI_FreePayload(ptrPayload);
+                }
+            }
         }
         #endregion
     }

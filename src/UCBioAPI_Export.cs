@@ -224,6 +224,49 @@ namespace RALTATRA.SDK.UCBioBSP
             }
 
             /// <summary>
+            /// Function that extracts templates from a FIR
+            /// </summary>
+            /// <param name="CapturedFIR">Captured FIR(INPUT_FIR form)</param>
+            /// <param name="ExportData">Template data extracted from a FIR(외부참조)</param>
+            /// <param name="ExportType">Type of a template</param>
+            /// <returns>에러코드(0:에러 없음, 이외:에러 상세코드)</returns>
+            public unsafe UInt32 FIRToTemplate(Type.INPUT_FIR CapturedFIR, out EXPORT_DATA ExportData, Type.TEMPLATE_TYPE ExportType)
+            {
+                UInt32 ret = 0;
+                ExportData = new EXPORT_DATA();
+                _UCBioAPI_INPUT_FIR* ptrCapturedFIR;
+                _UCBioAPI_EXPORT_DATA info = new _UCBioAPI_EXPORT_DATA();
+
+                ConvertInputFIR(CapturedFIR, out ptrCapturedFIR);
+                ret = UCBioAPI_FIRToTemplate(m_hUCBioBSP, ptrCapturedFIR, &info, ExportType);
+                ClearInputFIR(ref ptrCapturedFIR);
+                if (ret == Error.NONE)
+                {
+                    ExportData.TemplateType = info.TemplateType;
+                    ExportData.FingerNum = info.FingerNum;
+                    ExportData.DefaultFingerID = info.DefaultFingerID;
+                    ExportData.SamplesPerFinger = info.SamplesPerFinger;
+                    ExportData.Reserved = info.Reserved;
+                    // FingerNum blocks, each holding SamplesPerFinger templates.
+                    ExportData.FingerInfo = new FINGER_BLOCK[info.FingerNum];
+                    for (int i = 0; i < info.FingerNum; i++)
+                    {
+                        ExportData.FingerInfo[i].FingerID = info.FingerInfo[i].FingerID;
+                        ExportData.FingerInfo[i].Template = new TEMPLATE_BLOCK[info.SamplesPerFinger];
+                        for (int j = 0; j < info.SamplesPerFinger; j++)
+                        {
+                            _UCBioAPI_TEMPLATE_BLOCK* ptrTemplate = &info.FingerInfo[i].Template[j];
+                            ExportData.FingerInfo[i].Template[j].Data = new byte[ptrTemplate->Length];
+                            Marshal.Copy((IntPtr)ptrTemplate->Data, ExportData.FingerInfo[i].Template[j].Data, 0, (int)ptrTemplate->Length);
+                        }
+                    }
+                    // The copies are complete, so the native blocks can go.
+                    UCBioAPI_FreeExportData(&info);
+                }
+                return ret;
+            }
+
+            /// <summary>
             /// Function that opens the FIR handle from the FDx SDK Pro for Windows(Opaque) data.
             /// </summary>
             /// <param name="BioAPIOpaqueData">FDx SDK Pro for Windows BioAPIOpaqueData</param>
@@ -319,6 +362,31 @@ namespace RALTATRA.SDK.UCBioBSP
             }
 
             /// <summary>
+            /// Function that imports data from HSP.EXE
+            /// </summary>
+            /// <param name="ExportData">Predefined group of template data</param>
+            /// <param name="Purpose">Purpose</param>
+            /// <param name="DataType">FIR data type</param>
+            /// <param name="ProcessedFIR">FIR whose memory ownership is BSP.</param>
+            /// <returns>에러코드(0:에러 없음, 이외:에러 상세코드)</returns>
+            public unsafe UInt32 ImportDataToFIREx(EXPORT_DATA ExportData, Type.FIR_PURPOSE Purpose, Type.FIR_DATA_TYPE DataType, out Type.HFIR ProcessedFIR)
+            {
+                UInt32 ret = 0;
+                ProcessedFIR = null;
+                UInt32 Handle = 0;
+                _UCBioAPI_EXPORT_DATA info;
+
+                ConvertExportData(ExportData, out info);
+                ret = UCBioAPI_ImportDataToFIREx(m_hUCBioBSP, &info, (UInt16)Purpose, (UInt16)DataType, &Handle, null);
+                ClearExportData(ref info);
+                if (ret == Error.NONE)
+                {
+                    ProcessedFIR = new Type.HFIR(Handle);
+                }
+                return ret;
+            }
+
+            /// <summary>
             /// Function that makes the Audit Data handle by using predefined fingerprint audit data
             /// </summary>
             /// <param name="AuditFIR">Predefined fingerprint audit data.</param>
@@ -362,6 +430,93 @@ namespace RALTATRA.SDK.UCBioBSP
                 newFIR.InputFIR.TextFIR = AuditFIR;
 
                 return AuditFIRToImage((AuditFIR != null) ? newFIR : null, out ExportAuditData);
+            }
+
+            /// <summary>
+            /// Function that makes the Audit Data handle by using predefined fingerprint audit data
+            /// </summary>
+            /// <param name="AuditFIR">Predefined fingerprint audit data(INPUT_FIR form).</param>
+            /// <param name="ExportAuditData">Fingerprint audit data (pData ownership is SDK)</param>
+            /// <returns>에러코드(0:에러 없음, 이외:에러 상세코드)</returns>
+            public unsafe uint AuditFIRToImage(Type.INPUT_FIR AuditFIR, out EXPORT_AUDIT_DATA ExportAuditData)
+            {
+                UInt32 ret = 0;
+                ExportAuditData = new EXPORT_AUDIT_DATA();
+                _UCBioAPI_INPUT_FIR* ptrAuditFIR;
+                _UCBioAPI_EXPORT_AUDIT_DATA info = new _UCBioAPI_EXPORT_AUDIT_DATA();
+
+                ConvertInputFIR(AuditFIR, out ptrAuditFIR);
+                ret = UCBioAPI_AuditFIRToImage(m_hUCBioBSP, ptrAuditFIR, &info);
+                ClearInputFIR(ref ptrAuditFIR);
+                if (ret == Error.NONE)
+                {
+                    ExportAuditData.FingerNum = info.FingerNum;
+                    ExportAuditData.SamplesPerFinger = info.SamplesPerFinger;
+                    ExportAuditData.ImageWidth = info.ImageWidth;
+                    ExportAuditData.ImageHeight = info.ImageHeight;
+                    ExportAuditData.Reserved = info.Reserved;
+                    // FingerNum entries, each with SamplesPerFinger images.
+                    ExportAuditData.AuditData = new AUDIT_DATA[info.FingerNum];
+                    for (int i = 0; i < info.FingerNum; i++)
+                    {
+                        ExportAuditData.AuditData[i].FingerID = info.AuditData[i].FingerID;
+                        ExportAuditData.AuditData[i].Image = new IMAGE_DATA[info.SamplesPerFinger];
+                        for (int j = 0; j < info.SamplesPerFinger; j++)
+                        {
+                            _UCBioAPI_IMAGE_DATA* ptrImage = &info.AuditData[i].Image[j];
+                            ExportAuditData.AuditData[i].Image[j].Data = new byte[ptrImage->Length];
+                            Marshal.Copy((IntPtr)ptrImage->Data, ExportAuditData.AuditData[i].Image[j].Data, 0, (int)ptrImage->Length);
+                        }
+                    }
+                    UCBioAPI_FreeExportAuditData(&info);
+                }
+                return ret;
+            }
+
+            /// <summary>
+            /// EXPORT_DATA를 Pinvoke형태로 변환해준다.
+            /// </summary>
+            private static unsafe void ConvertExportData(EXPORT_DATA ExportData, out _UCBioAPI_EXPORT_DATA info)
+            {
+                // Every block lives in unmanaged memory until ClearExportData. FingerNum and
+                // SamplesPerFinger give the counts the native side reads.
+                info = new _UCBioAPI_EXPORT_DATA();
+                info.Length = (UInt32)sizeof(_UCBioAPI_EXPORT_DATA);
+                info.TemplateType = ExportData.TemplateType;
+                info.FingerNum = ExportData.FingerNum;
+                info.DefaultFingerID = ExportData.DefaultFingerID;
+                info.SamplesPerFinger = ExportData.SamplesPerFinger;
+                info.Reserved = ExportData.Reserved;
+                info.FingerInfo = (_UCBioAPI_FINGER_BLOCK*)Marshal.AllocHGlobal(sizeof(_UCBioAPI_FINGER_BLOCK) * ExportData.FingerNum).ToPointer();
+                for (int i = 0; i < ExportData.FingerNum; i++)
+                {
+                    _UCBioAPI_FINGER_BLOCK* ptrFinger = &info.FingerInfo[i];
+                    ptrFinger->Length = (uint)sizeof(_UCBioAPI_FINGER_BLOCK);
+                    ptrFinger->FingerID = ExportData.FingerInfo[i].FingerID;
+                    ptrFinger->Template = (_UCBioAPI_TEMPLATE_BLOCK*)Marshal.AllocHGlobal(sizeof(_UCBioAPI_TEMPLATE_BLOCK) * ExportData.SamplesPerFinger).ToPointer();
+                    for (int j = 0; j < ExportData.SamplesPerFinger; j++)
+                    {
+                        byte[] Data = ExportData.FingerInfo[i].Template[j].Data;
+                        ptrFinger->Template[j].Length = (uint)Data.Length;
+                        ptrFinger->Template[j].Data = (byte*)Marshal.AllocHGlobal(Data.Length).ToPointer();
+                        Marshal.Copy(Data, 0, (IntPtr)ptrFinger->Template[j].Data, Data.Length);
+                    }
+                }
+            }
+
+            /// <summary>
+            /// EXPORT_DATA Pinvoke형태를 Clear해준다.
+            /// </summary>
+            private static unsafe void ClearExportData(ref _UCBioAPI_EXPORT_DATA info)
+            {
+                for (int i = 0; i < info.FingerNum; i++)
+                {
+                    for (int j = 0; j < info.SamplesPerFinger; j++)
+                        Marshal.FreeHGlobal((IntPtr)info.FingerInfo[i].Template[j].Data);
+                    Marshal.FreeHGlobal((IntPtr)info.FingerInfo[i].Template);
+                }
+                Marshal.FreeHGlobal((IntPtr)info.FingerInfo);
+                info.FingerInfo = null;
             }
 
             #endregion

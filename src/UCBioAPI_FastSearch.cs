@@ -312,6 +312,48 @@ namespace RALTATRA.SDK.UCBioBSP
             }
 
             /// <summary>
+            /// Registers a captured FIR with FastSearch DB.
+            /// </summary>
+            /// <param name="CapturedFIR">Input FIR with fingerprint(INPUT_FIR form)</param>
+            /// <param name="UserID">ID is the index of data(Primary Key) (it should be unique ID of unsigned long type and not to be 0xFFFFFFFF)</param>
+            /// <param name="SampleInfo">Sample Information in case of group match(외부참조)</param>
+            /// <returns>에러코드(0:에러 없음, 이외:에러 상세코드)</returns>
+            public unsafe UInt32 AddFIR(Type.INPUT_FIR CapturedFIR, UInt32 UserID, out FP_INFO[] SampleInfo)
+            {
+                UInt32 ret = 0;
+                SampleInfo = new FP_INFO[0];
+                SAMPLE_INFO info = new SAMPLE_INFO();
+                _UCBioAPI_INPUT_FIR* ptrCapturedFIR;
+
+                ConvertInputFIR(CapturedFIR, out ptrCapturedFIR);
+                ret = UCBioAPI_AddFIRToFastSearchDB(m_hUCBioBSP, ptrCapturedFIR, UserID, &info);
+                ClearInputFIR(ref ptrCapturedFIR);
+                if (ret == Error.NONE)
+                {
+                    // The native side counts the stored samples per finger, in FINGER_ID order;
+                    // each counted sample becomes one FP_INFO numbered from 0.
+                    byte[] Count = { info.SampleCount.Unknown, info.SampleCount.RT, info.SampleCount.RI, info.SampleCount.RM, info.SampleCount.RR, info.SampleCount.RL,
+                                     info.SampleCount.LT, info.SampleCount.LI, info.SampleCount.LM, info.SampleCount.LR, info.SampleCount.LL };
+                    int Total = 0;
+                    foreach (byte n in Count)
+                        Total += n;
+                    SampleInfo = new FP_INFO[Total];
+                    int Index = 0;
+                    for (byte FingerID = 0; FingerID < Count.Length; FingerID++)
+                    {
+                        for (byte SampleNumber = 0; SampleNumber < Count[FingerID]; SampleNumber++)
+                        {
+                            SampleInfo[Index].ID = info.ID;
+                            SampleInfo[Index].FingerID = FingerID;
+                            SampleInfo[Index].SampleNumber = SampleNumber;
+                            Index++;
+                        }
+                    }
+                }
+                return ret;
+            }
+
+            /// <summary>
             /// Deletes enrolled fingerprint.
             /// </summary>
             /// <param name="FpInfo">Fingerprint information</param>
@@ -409,6 +451,39 @@ namespace RALTATRA.SDK.UCBioBSP
                 newINPUT_FIR.InputFIR.TextFIR = CapturedFIR;
 
                 return Identify((CapturedFIR != null) ? newINPUT_FIR : null, SecuLevel, out FpInfo, CallbackInfo);
+            }
+
+            /// <summary>
+            /// 1: N Identification is FastSearch algorithm. Search result depends on a number of enrolled fingerprint. If it takes longer time to search, both SuccessRate and FAR can be higher, but search is not controllable. In other words, you cannot stop searching fingerprint that is matched in the middle of searching because number of enrolled fingerprint is too high. For this problem, call-back function is provided in Match() function to control searching and stop.
+            /// </summary>
+            /// <param name="CapturedFIR">Captured FIR to search(INPUT_FIR form)</param>
+            /// <param name="SecuLevel">Security level for search. This value is not a FAR Value(Use following security level).</param>
+            /// <param name="FpInfo">Search result as a fingerprint identification information(외부참조)</param>
+            /// <param name="CallbackInfo">Call-back function information. Refer to the API Guide.</param>
+            /// <returns>에러코드(0:에러 없음, 이외:에러 상세코드)</returns>
+            public unsafe UInt32 Identify(Type.INPUT_FIR CapturedFIR, UInt32 SecuLevel, out FP_INFO FpInfo, CALLBACK_INFO_0 CallbackInfo)
+            {
+                UInt32 ret = 0;
+                FpInfo = new FP_INFO();
+                FP_INFO info = new FP_INFO();
+                _UCBioAPI_INPUT_FIR* ptrCapturedFIR;
+
+                // The callback record is staged in native layout the way ConvertWindowOption
+                // stages its callbacks: StructureToPtr turns the delegate into a function pointer.
+                byte* ptrCallbackInfo = stackalloc byte[sizeof(_UCBioAPI_CALLBACK_INFO)];
+                if (CallbackInfo != null)
+                    Marshal.StructureToPtr(CallbackInfo, (IntPtr)ptrCallbackInfo, false);
+
+                ConvertInputFIR(CapturedFIR, out ptrCapturedFIR);
+                ret = UCBioAPI_IdentifyFIRFromFastSearchDB(m_hUCBioBSP, ptrCapturedFIR, SecuLevel, &info, (CallbackInfo != null) ? ptrCallbackInfo : null);
+                // The delegate must outlive the native call that invokes it.
+                GC.KeepAlive(CallbackInfo);
+                ClearInputFIR(ref ptrCapturedFIR);
+                if (ret == Error.NONE)
+                {
+                    FpInfo = info;
+                }
+                return ret;
             }
 
             /// <summary>

@@ -222,6 +222,26 @@ namespace RALTATRA.SDK.UCBioBSP
             }
 
             /// <summary>
+            /// Read UID of the specified smart card
+            /// </summary>
+            /// <param name="ResultBuff">Buffer for receiving UID read</param>
+            /// <param name="nLED">LED Status Code</param>
+            /// <returns>에러코드(0:에러 없음,이외:에러 상세코드)</returns>
+            public unsafe UInt32 ReadSerial(out byte[] ResultBuff, LED_MODE nLED)
+            {
+                UInt32 ret = 0;
+                UInt16 ResultLen = 0;
+
+                // Type A answers are short; a block-sized buffer holds them.
+                byte* ptrResultBuff = stackalloc byte[16];
+
+                ret = UCBioAPI_SC_ReadSerial(m_hUCBioBSP, ptrResultBuff, &ResultLen, (byte)nLED);
+                ResultBuff = ConvertResultBuff(ret, ptrResultBuff, ResultLen);
+
+                return ret;
+            }
+
+            /// <summary>
             /// Read block data of the specified smart card
             /// </summary>
             /// <param name="SectorNum">The value of the sector to read</param>
@@ -232,6 +252,33 @@ namespace RALTATRA.SDK.UCBioBSP
             {
                 // Uses the instance's default key, auth mode and LED mode.
                 return ReadBlock(SectorNum, BlockNum, out ResultBuff, m_Key, m_nAuthMode, m_nLED);       
+            }
+
+            /// <summary>
+            /// Read block data of the specified smart card
+            /// </summary>
+            /// <param name="SectorNum">The value of the sector to read</param>
+            /// <param name="BlockNum">The value of the block to read</param>
+            /// <param name="ResultBuff">Buffer for receiving block data read</param>
+            /// <param name="Key">Authentication key input value</param>
+            /// <param name="nAuthMode">Key Selection Type</param>
+            /// <param name="nLED">LED Status Code</param>
+            /// <returns>에러코드(0:에러 없음,이외:에러 상세코드)</returns>
+            public unsafe UInt32 ReadBlock(byte SectorNum, byte BlockNum, out byte[] ResultBuff, byte[] Key, AUTH_MODE nAuthMode, LED_MODE nLED)
+            {
+                UInt32 ret = 0;
+                UInt16 ResultLen = 0;
+
+                byte* ptrKey = stackalloc byte[6];
+                System.Runtime.InteropServices.Marshal.Copy(Key, 0, (IntPtr)ptrKey, (Key.Length > 6 ? 6 : Key.Length));
+
+                // A block is 16 bytes.
+                byte* ptrResultBuff = stackalloc byte[16];
+
+                ret = UCBioAPI_SC_ReadBlock(m_hUCBioBSP, (byte)nAuthMode, SectorNum, BlockNum, ptrKey, ptrResultBuff, &ResultLen, (byte)nLED);
+                ResultBuff = ConvertResultBuff(ret, ptrResultBuff, ResultLen);
+
+                return ret;
             }
 
             /// <summary>
@@ -284,6 +331,32 @@ namespace RALTATRA.SDK.UCBioBSP
             {
                 return ReadSector(SectorNum, out ResultBuff, m_Key, m_nAuthMode, m_nLED);
             }
+
+            /// <summary>
+            /// Read sector data of the specified smart card
+            /// </summary>
+            /// <param name="SectorNum">The value of the sector to read</param>
+            /// <param name="ResultBuff">Buffer for receiving sector data read</param>
+            /// <param name="Key">Authentication key input value</param>
+            /// <param name="nAuthMode">Key Selection Type</param>
+            /// <param name="nLED">LED Status Code</param>
+            /// <returns>에러코드(0:에러 없음,이외:에러 상세코드)</returns>
+            public unsafe UInt32 ReadSector(byte SectorNum, out byte[] ResultBuff, byte[] Key, AUTH_MODE nAuthMode, LED_MODE nLED)
+            {
+                UInt32 ret = 0;
+                UInt16 ResultLen = 0;
+
+                byte* ptrKey = stackalloc byte[6];
+                System.Runtime.InteropServices.Marshal.Copy(Key, 0, (IntPtr)ptrKey, (Key.Length > 6 ? 6 : Key.Length));
+
+                // A sector is 64 bytes, four 16-byte blocks.
+                byte* ptrResultBuff = stackalloc byte[64];
+
+                ret = UCBioAPI_SC_ReadSector(m_hUCBioBSP, (byte)nAuthMode, SectorNum, ptrKey, ptrResultBuff, &ResultLen, (byte)nLED);
+                ResultBuff = ConvertResultBuff(ret, ptrResultBuff, ResultLen);
+
+                return ret;
+            }
  
             /// <summary>
             /// Write data to sector of the specified smart card
@@ -331,6 +404,33 @@ namespace RALTATRA.SDK.UCBioBSP
             public UInt32 ReadSectorFieldContent(byte StartSectorNum, byte EndSectorNum, out byte[] ResultBuff)
             {
                 return ReadSectorFieldContent(StartSectorNum, EndSectorNum, out ResultBuff, m_Key, m_nAuthMode, m_nLED);
+            }
+
+            /// <summary>
+            /// Reads a continuous sector data of the specified smart card
+            /// </summary>
+            /// <param name="StartSectorNum">The value of the sector to read</param>
+            /// <param name="EndSectorNum">The value of the sector to read</param>
+            /// <param name="ResultBuff">Buffer for receiving sector data read</param>
+            /// <param name="Key">Authentication key input value</param>
+            /// <param name="nAuthMode">Key Selection Type</param>
+            /// <param name="nLED">LED Status Code</param>
+            /// <returns>에러코드(0:에러 없음,이외:에러 상세코드)</returns>
+            public unsafe UInt32 ReadSectorFieldContent(byte StartSectorNum, byte EndSectorNum, out byte[] ResultBuff, byte[] Key, AUTH_MODE nAuthMode, LED_MODE nLED)
+            {
+                UInt32 ret = 0;
+                UInt16 ResultLen = 0;
+
+                byte* ptrKey = stackalloc byte[6];
+                System.Runtime.InteropServices.Marshal.Copy(Key, 0, (IntPtr)ptrKey, (Key.Length > 6 ? 6 : Key.Length));
+
+                // Up to 640 bytes, ten 64-byte sectors, as WriteSectorFieldContent takes.
+                byte* ptrResultBuff = stackalloc byte[640];
+
+                ret = UCBioAPI_SC_ReadSectorFieldContent(m_hUCBioBSP, (byte)nAuthMode, StartSectorNum, EndSectorNum, ptrKey, ptrResultBuff, &ResultLen, (byte)nLED);
+                ResultBuff = ConvertResultBuff(ret, ptrResultBuff, ResultLen);
+
+                return ret;
             }
 
             /// <summary>
@@ -496,6 +596,33 @@ namespace RALTATRA.SDK.UCBioBSP
             public UInt32 ReadValue(byte SectorNum, byte BlockNum, out byte[] ResultBuff)
             {
                 return ReadValue(SectorNum, BlockNum, out ResultBuff, m_Key, m_nAuthMode, m_nLED);
+            }
+
+            /// <summary>
+            /// Read Value data of the specified smart card
+            /// </summary>
+            /// <param name="SectorNum">The value of the sector to read</param>
+            /// <param name="BlockNum">The value of the block to read</param>
+            /// <param name="ResultBuff">Buffer for receiving the read Value data</param>
+            /// <param name="Key">Authentication key input value</param>
+            /// <param name="nAuthMode">Key Selection Type</param>
+            /// <param name="nLED">LED Status Code</param>
+            /// <returns>에러코드(0:에러 없음,이외:에러 상세코드)</returns>
+            public unsafe UInt32 ReadValue(byte SectorNum, byte BlockNum, out byte[] ResultBuff, byte[] Key, AUTH_MODE nAuthMode, LED_MODE nLED)
+            {
+                UInt32 ret = 0;
+                UInt16 ResultLen = 0;
+
+                byte* ptrKey = stackalloc byte[6];
+                System.Runtime.InteropServices.Marshal.Copy(Key, 0, (IntPtr)ptrKey, (Key.Length > 6 ? 6 : Key.Length));
+
+                // Value data is 4 bytes, most significant first.
+                byte* ptrResultBuff = stackalloc byte[4];
+
+                ret = UCBioAPI_SC_ReadValue(m_hUCBioBSP, (byte)nAuthMode, SectorNum, BlockNum, ptrKey, ptrResultBuff, &ResultLen, (byte)nLED);
+                ResultBuff = ConvertResultBuff(ret, ptrResultBuff, ResultLen);
+
+                return ret;
             }
 
             /// <summary>
@@ -704,6 +831,26 @@ namespace RALTATRA.SDK.UCBioBSP
             }
 
             /// <summary>
+            /// TypeA = Reqeust card of the command
+            /// </summary>
+            /// <param name="ResultBuff">Buffer of the card response.</param>
+            /// <param name="nLED">LED Status Code</param>
+            /// <returns>에러코드(0:에러 없음,이외:에러 상세코드)</returns>
+            public unsafe UInt32 ReqA(out byte[] ResultBuff, LED_MODE nLED)
+            {
+                UInt32 ret = 0;
+                UInt16 ResultLen = 0;
+
+                // Type A answers are short; a block-sized buffer holds them.
+                byte* ptrResultBuff = stackalloc byte[16];
+
+                ret = UCBioAPI_SC_ReqA(m_hUCBioBSP, ptrResultBuff, &ResultLen, (byte)nLED);
+                ResultBuff = ConvertResultBuff(ret, ptrResultBuff, ResultLen);
+
+                return ret;
+            }
+
+            /// <summary>
             /// TypeA = Whole up the card of the command
             /// </summary>
             /// <param name="ResultBuff">Buffer of the card response.</param>
@@ -711,6 +858,26 @@ namespace RALTATRA.SDK.UCBioBSP
             public UInt32 WupA(out byte[] ResultBuff)
             {
                 return WupA(out ResultBuff, m_nLED);
+            }
+
+            /// <summary>
+            /// TypeA = Whole up the card of the command
+            /// </summary>
+            /// <param name="ResultBuff">Buffer of the card response.</param>
+            /// <param name="nLED">LED Status Code</param>
+            /// <returns>에러코드(0:에러 없음,이외:에러 상세코드)</returns>
+            public unsafe UInt32 WupA(out byte[] ResultBuff, LED_MODE nLED)
+            {
+                UInt32 ret = 0;
+                UInt16 ResultLen = 0;
+
+                // Type A answers are short; a block-sized buffer holds them.
+                byte* ptrResultBuff = stackalloc byte[16];
+
+                ret = UCBioAPI_SC_WupA(m_hUCBioBSP, ptrResultBuff, &ResultLen, (byte)nLED);
+                ResultBuff = ConvertResultBuff(ret, ptrResultBuff, ResultLen);
+
+                return ret;
             }
 
             /// <returns>에러코드(0:에러 없음,이외:에러 상세코드)</returns>
@@ -739,11 +906,53 @@ namespace RALTATRA.SDK.UCBioBSP
                 return Select(out ResultBuff, m_nLED);
             }
 
+            /// <summary>
+            /// TypeA = Select the card command
+            /// </summary>
+            /// <param name="ResultBuff">Buffer of the card response.</param>
+            /// <param name="nLED">LED Status Code</param>
+            /// <returns>에러코드(0:에러 없음,이외:에러 상세코드)</returns>
+            public unsafe UInt32 Select(out byte[] ResultBuff, LED_MODE nLED)
+            {
+                UInt32 ret = 0;
+                UInt16 ResultLen = 0;
+
+                // Type A answers are short; a block-sized buffer holds them.
+                byte* ptrResultBuff = stackalloc byte[16];
+
+                ret = UCBioAPI_SC_Select(m_hUCBioBSP, ptrResultBuff, &ResultLen, (byte)nLED);
+                ResultBuff = ConvertResultBuff(ret, ptrResultBuff, ResultLen);
+
+                return ret;
+            }
+
             /// <param name="ResultBuff">Buffer of the card response.</param>
             /// <returns>에러코드(0:에러 없음,이외:에러 상세코드)</returns>
             public UInt32 Rats(byte fsdi, byte cid, out byte[] ResultBuff)
             {
                 return Rats(fsdi, cid, out ResultBuff, m_nLED);
+            }
+
+            /// <summary>
+            /// ISO 14443-4 = Request for answer to select
+            /// </summary>
+            /// <param name="fsdi">Frame size for proximity coupling device integer</param>
+            /// <param name="cid">Card identifier</param>
+            /// <param name="ResultBuff">Buffer of the card response.</param>
+            /// <param name="nLED">LED Status Code</param>
+            /// <returns>에러코드(0:에러 없음,이외:에러 상세코드)</returns>
+            public unsafe UInt32 Rats(byte fsdi, byte cid, out byte[] ResultBuff, LED_MODE nLED)
+            {
+                UInt32 ret = 0;
+                UInt16 ResultLen = 0;
+
+                // ISO 14443-4 frames are received into a 200-byte buffer, as BlockFormat's comment says.
+                byte* ptrResultBuff = stackalloc byte[200];
+
+                ret = UCBioAPI_SC_Rats(m_hUCBioBSP, fsdi, cid, ptrResultBuff, &ResultLen, (byte)nLED);
+                ResultBuff = ConvertResultBuff(ret, ptrResultBuff, ResultLen);
+
+                return ret;
             }
 
             /// <param name="ResultBuff">Buffer of the card response.</param>
@@ -753,11 +962,61 @@ namespace RALTATRA.SDK.UCBioBSP
                 return PpsRequest(cid, pps0, pps1, out ResultBuff, m_nLED);
             }
 
+            /// <summary>
+            /// ISO 14443-4 = Protocol and parameter selection request
+            /// </summary>
+            /// <param name="cid">Card identifier</param>
+            /// <param name="pps0">PPS0 byte</param>
+            /// <param name="pps1">PPS1 byte</param>
+            /// <param name="ResultBuff">Buffer of the card response.</param>
+            /// <param name="nLED">LED Status Code</param>
+            /// <returns>에러코드(0:에러 없음,이외:에러 상세코드)</returns>
+            public unsafe UInt32 PpsRequest(byte cid, byte pps0, byte pps1, out byte[] ResultBuff, LED_MODE nLED)
+            {
+                UInt32 ret = 0;
+                UInt16 ResultLen = 0;
+
+                // ISO 14443-4 frames are received into a 200-byte buffer, as BlockFormat's comment says.
+                byte* ptrResultBuff = stackalloc byte[200];
+
+                ret = UCBioAPI_SC_PpsRequest(m_hUCBioBSP, cid, pps0, pps1, ptrResultBuff, &ResultLen, (byte)nLED);
+                ResultBuff = ConvertResultBuff(ret, ptrResultBuff, ResultLen);
+
+                return ret;
+            }
+
             /// <param name="ResultBuff">Buffer of the card response.(200bytes sizse allocated ahead)</param>
             /// <returns>에러코드(0:에러 없음,이외:에러 상세코드)</returns>
             public UInt32 BlockFormat(byte pcb, byte CidOrNad, byte[] inf, out byte[] ResultBuff)
             {
                 return BlockFormat(pcb, CidOrNad, inf, out ResultBuff, m_nLED);
+            }
+
+            /// <summary>
+            /// ISO 14443-4 = Sends a block(PCB, CID or NAD, INF) to the card
+            /// </summary>
+            /// <param name="pcb">Protocol control byte</param>
+            /// <param name="CidOrNad">CID or NAD byte</param>
+            /// <param name="inf">Information field</param>
+            /// <param name="ResultBuff">Buffer of the card response.(200bytes sizse allocated ahead)</param>
+            /// <param name="nLED">LED Status Code</param>
+            /// <returns>에러코드(0:에러 없음,이외:에러 상세코드)</returns>
+            public unsafe UInt32 BlockFormat(byte pcb, byte CidOrNad, byte[] inf, out byte[] ResultBuff, LED_MODE nLED)
+            {
+                UInt32 ret = 0;
+                UInt16 ResultLen = 0;
+
+                // The information field goes as a byte length, so at most 255 bytes.
+                byte* ptrInf = stackalloc byte[inf.Length];
+                System.Runtime.InteropServices.Marshal.Copy(inf, 0, (IntPtr)ptrInf, inf.Length);
+
+                // The response buffer is 200 bytes, allocated ahead.
+                byte* ptrResultBuff = stackalloc byte[200];
+
+                ret = UCBioAPI_SC_BlockFormat(m_hUCBioBSP, pcb, CidOrNad, ptrInf, (byte)inf.Length, ptrResultBuff, &ResultLen, (byte)nLED);
+                ResultBuff = ConvertResultBuff(ret, ptrResultBuff, ResultLen);
+
+                return ret;
             }
 
             /// <param name="ResultBuff">Buffer of the card response.</param>
@@ -767,11 +1026,66 @@ namespace RALTATRA.SDK.UCBioBSP
                 return Deselect(CidOrNad, out ResultBuff, m_nLED);
             }
 
+            /// <summary>
+            /// ISO 14443-4 = Deselect the card
+            /// </summary>
+            /// <param name="CidOrNad">CID or NAD byte</param>
+            /// <param name="ResultBuff">Buffer of the card response.</param>
+            /// <param name="nLED">LED Status Code</param>
+            /// <returns>에러코드(0:에러 없음,이외:에러 상세코드)</returns>
+            public unsafe UInt32 Deselect(byte CidOrNad, out byte[] ResultBuff, LED_MODE nLED)
+            {
+                UInt32 ret = 0;
+                UInt16 ResultLen = 0;
+
+                // ISO 14443-4 frames are received into a 200-byte buffer, as BlockFormat's comment says.
+                byte* ptrResultBuff = stackalloc byte[200];
+
+                ret = UCBioAPI_SC_Deselect(m_hUCBioBSP, CidOrNad, ptrResultBuff, &ResultLen, (byte)nLED);
+                ResultBuff = ConvertResultBuff(ret, ptrResultBuff, ResultLen);
+
+                return ret;
+            }
+
             /// <param name="ResultBuff">Buffer of the card response.</param>
             /// <returns>에러코드(0:에러 없음,이외:에러 상세코드)</returns>
             public UInt32 TypeA_ActiveState(out byte[] ResultBuff)
             {
                 return TypeA_ActiveState(out ResultBuff, m_nLED);
+            }
+
+            /// <summary>
+            /// TypeA = Bring the card to the active state
+            /// </summary>
+            /// <param name="ResultBuff">Buffer of the card response.</param>
+            /// <param name="nLED">LED Status Code</param>
+            /// <returns>에러코드(0:에러 없음,이외:에러 상세코드)</returns>
+            public unsafe UInt32 TypeA_ActiveState(out byte[] ResultBuff, LED_MODE nLED)
+            {
+                UInt32 ret = 0;
+                UInt16 ResultLen = 0;
+
+                // Type A answers are short; a block-sized buffer holds them.
+                byte* ptrResultBuff = stackalloc byte[16];
+
+                ret = UCBioAPI_SC_TypeA_ActiveState(m_hUCBioBSP, ptrResultBuff, &ResultLen, (byte)nLED);
+                ResultBuff = ConvertResultBuff(ret, ptrResultBuff, ResultLen);
+
+                return ret;
+            }
+
+            /// <summary>
+            /// Card response buffer를 managed 배열로 변환해준다.
+            /// </summary>
+            private static unsafe byte[] ConvertResultBuff(UInt32 ret, byte* ptrResultBuff, UInt16 nResultLen)
+            {
+                // Only a successful call has a response; the array gets the length the native
+                // side reported.
+                if (ret != Error.NONE)
+                    return null;
+                byte[] ResultBuff = new byte[nResultLen];
+                System.Runtime.InteropServices.Marshal.Copy((IntPtr)ptrResultBuff, ResultBuff, 0, nResultLen);
+                return ResultBuff;
             }
 
             #endregion

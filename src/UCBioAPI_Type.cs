@@ -537,8 +537,8 @@ namespace RALTATRA.SDK.UCBioBSP
             public class CALLBACK_INFO_0
             {
                 /// <summary>
-                /// Sequential layout because this class is marshalled with StructureToPtr into a
-                /// 20-byte native callback record.
+                /// Sequential layout because this class is marshalled with StructureToPtr into the
+                /// native callback record (24 bytes on a 64-bit machine).
                 /// </summary>
                 internal UInt32 CallBackType;
                 /// <summary>

@@ -137,7 +137,8 @@ typedef struct {
     fs_entry_t *fs;
     uint32_t nfs;
     int rf_on, halted, iso4;          /* card reader */
-    uint8_t cid;
+    uint8_t cid;                      /* the active card's CID */
+    uint16_t fsd;                     /* the reader's frame size, from RATS */
 } session_t;
 
 /* session.c: the lock, sessions, FIR handles and memory handed out. */

@@ -22,6 +22,7 @@
  * - What FIRToTemplate and AuditFIRToImage hand out is one block, freed by FreeExportData /
  *   FreeExportAuditData or the session's end.
  */
+#include <stddef.h>
 #include <string.h>
 #include "standin.h"
 
@@ -106,12 +107,7 @@ API uint32_t UCBioAPI_FIRToTemplate(uint32_t hHandle, const INPUT_FIR *piFIR, EX
 
 API uint32_t UCBioAPI_FreeExportData(EXPORT_DATA *pExportData)
 {
-    uint32_t ret = E_NONE;
-    sb_lock();
-    if (!pExportData || !sb_free(pExportData->FingerInfo))
-        FAIL(E_INVALID_POINTER);
-    pExportData->FingerInfo = NULL;
-    END
+    return sb_free_member(pExportData, offsetof(EXPORT_DATA, FingerInfo));
 }
 
 static uint32_t templates_to_fir(uint32_t hHandle, const uint8_t *pData, uint32_t nSize, uint32_t nTemplateSize,
@@ -217,10 +213,5 @@ API uint32_t UCBioAPI_AuditFIRToImage(uint32_t hHandle, const INPUT_FIR *piAudit
 
 API uint32_t UCBioAPI_FreeExportAuditData(EXPORT_AUDIT_DATA *pExportAuditData)
 {
-    uint32_t ret = E_NONE;
-    sb_lock();
-    if (!pExportAuditData || !sb_free(pExportAuditData->AuditData))
-        FAIL(E_INVALID_POINTER);
-    pExportAuditData->AuditData = NULL;
-    END
+    return sb_free_member(pExportAuditData, offsetof(EXPORT_AUDIT_DATA, AuditData));
 }

@@ -33,6 +33,7 @@
  *   UNKNOWN_FORMAT; an input form other than 2-4: UNKNOWN_INPUTFORMAT.
  */
 #include <math.h>
+#include <stddef.h>
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
@@ -507,6 +508,16 @@ API uint32_t UCBioAPI_Verify(uint32_t hHandle, const INPUT_FIR *piStoredTemplate
 
 /* --- Handles and what is handed out --------------------------------------------------------- */
 
+/* The FIR of a handle, asked for in the one format there is (1, STANDARD) into out. */
+static uint32_t fir_for(uint32_t hFIR, const void *out, uint32_t Format, fir_t **f)
+{
+    if (!(*f = fir_lookup(hFIR)))
+        return E_INVALID_HANDLE;
+    if (!out)
+        return E_INVALID_POINTER;
+    return Format == 1 ? E_NONE : E_UNKNOWN_FORMAT;
+}
+
 API uint32_t UCBioAPI_FreeFIRHandle(uint32_t hFIR)
 {
     uint32_t ret = E_NONE;
@@ -520,15 +531,11 @@ API uint32_t UCBioAPI_FreeFIRHandle(uint32_t hFIR)
 
 API uint32_t UCBioAPI_GetExtendedFIRFromHandle(uint32_t hFIR, FIR *pFIR, uint32_t Format)
 {
-    uint32_t ret = E_NONE;
+    uint32_t ret;
     fir_t *f;
     sb_lock();
-    if (!(f = fir_lookup(hFIR)))
-        FAIL(E_INVALID_HANDLE);
-    if (!pFIR)
-        FAIL(E_INVALID_POINTER);
-    if (Format != 1)
-        FAIL(E_UNKNOWN_FORMAT);
+    if ((ret = fir_for(hFIR, pFIR, Format, &f)) != E_NONE)
+        goto out;
     pFIR->Format = Format;
     header_of(f, &pFIR->Header);
     pFIR->Data = sb_alloc(f->session, pFIR->Header.DataLength);
@@ -538,15 +545,11 @@ API uint32_t UCBioAPI_GetExtendedFIRFromHandle(uint32_t hFIR, FIR *pFIR, uint32_
 
 API uint32_t UCBioAPI_GetExtendedHeaderFromHandle(uint32_t hFIR, FIR_HEADER *pHeader, uint32_t Format)
 {
-    uint32_t ret = E_NONE;
+    uint32_t ret;
     fir_t *f;
     sb_lock();
-    if (!(f = fir_lookup(hFIR)))
-        FAIL(E_INVALID_HANDLE);
-    if (!pHeader)
-        FAIL(E_INVALID_POINTER);
-    if (Format != 1)
-        FAIL(E_UNKNOWN_FORMAT);
+    if ((ret = fir_for(hFIR, pHeader, Format, &f)) != E_NONE)
+        goto out;
     header_of(f, pHeader);
     END
 }
@@ -554,15 +557,11 @@ API uint32_t UCBioAPI_GetExtendedHeaderFromHandle(uint32_t hFIR, FIR_HEADER *pHe
 API uint32_t UCBioAPI_GetExtendedTextFIRFromHandle(uint32_t hFIR, FIR_TEXTENCODE *pTextFIR, int32_t bIsWide, uint32_t Format)
 {
     static const char hex[] = "0123456789ABCDEF";
-    uint32_t ret = E_NONE;
+    uint32_t ret;
     fir_t *f;
     sb_lock();
-    if (!(f = fir_lookup(hFIR)))
-        FAIL(E_INVALID_HANDLE);
-    if (!pTextFIR)
-        FAIL(E_INVALID_POINTER);
-    if (Format != 1)
-        FAIL(E_UNKNOWN_FORMAT);
+    if ((ret = fir_for(hFIR, pTextFIR, Format, &f)) != E_NONE)
+        goto out;
     FIR_HEADER h;
     header_of(f, &h);
     size_t n = 4 + sizeof(h) + h.DataLength;
@@ -587,31 +586,15 @@ API uint32_t UCBioAPI_GetExtendedTextFIRFromHandle(uint32_t hFIR, FIR_TEXTENCODE
 
 API uint32_t UCBioAPI_FreeFIR(FIR *pFIR)
 {
-    uint32_t ret = E_NONE;
-    sb_lock();
-    if (!pFIR || !sb_free(pFIR->Data))
-        FAIL(E_INVALID_POINTER);
-    pFIR->Data = NULL;
-    END
+    return sb_free_member(pFIR, offsetof(FIR, Data));
 }
 
 API uint32_t UCBioAPI_FreeTextFIR(FIR_TEXTENCODE *pTextFIR)
 {
-    uint32_t ret = E_NONE;
-    sb_lock();
-    if (!pTextFIR || !sb_free(pTextFIR->TextFIR))
-        FAIL(E_INVALID_POINTER);
-    pTextFIR->TextFIR = NULL;
-    END
+    return sb_free_member(pTextFIR, offsetof(FIR_TEXTENCODE, TextFIR));
 }
 
 API uint32_t UCBioAPI_FreePayload(FIR_PAYLOAD *pPayload)
 {
-    uint32_t ret = E_NONE;
-    sb_lock();
-    if (!pPayload || !sb_free(pPayload->Data))
-        FAIL(E_INVALID_POINTER);
-    pPayload->Data = NULL;
-    pPayload->Length = 0;
-    END
+    return sb_free_member(pPayload, offsetof(FIR_PAYLOAD, Data));
 }

@@ -109,6 +109,18 @@ int sb_free(void *p)
     return 0;
 }
 
+/* Frees what the pointer at owner + offset holds, if handed out here, and clears it. */
+uint32_t sb_free_member(void *owner, size_t offset)
+{
+    uint32_t ret = E_NONE;
+    sb_lock();
+    void **member = owner ? (void **)((char *)owner + offset) : NULL;
+    if (!member || !sb_free(*member))
+        FAIL(E_INVALID_POINTER);
+    *member = NULL;
+    END
+}
+
 /* The finger on the sensor: ./finger.raw, its first byte the finger id, the rest the image. */
 static long finger_file_size(void)
 {

@@ -150,6 +150,7 @@ fir_t *fir_lookup(uint32_t handle);
 void fir_destroy(fir_t *f);
 void *sb_alloc(uint32_t session, size_t size);
 int sb_free(void *p);
+uint32_t sb_free_member(void *owner, size_t offset);
 
 /* fir.c: the fingerprint model, shared by export.c and fastsearch.c. */
 fir_t *fir_create(uint32_t session, uint16_t datatype, uint16_t purpose);

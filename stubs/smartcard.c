@@ -223,7 +223,9 @@ static uint32_t sectors(uint32_t hHandle, uint8_t mode, uint8_t start, uint8_t e
     if (start > end || end > 15 || end - start >= 10)
         FAIL(E_INVALID_PARAMETER);
     for (uint8_t sector = start; sector <= end; sector++) {
-        if ((ret = prepare(s, card, mode, sector, 0, key, buf)) != E_NONE)
+        /* The card is loaded once, with the first sector; each further sector is only authenticated. */
+        ret = sector == start ? prepare(s, card, mode, sector, 0, key, buf) : auth(card, mode, sector, key);
+        if (ret != E_NONE)
             goto out;
         uint8_t *p = buf + (sector - start) * 64;
         for (uint8_t block = 0; block < 4; block++) {

@@ -52,7 +52,7 @@ fir_t *fir_create(uint32_t session, uint16_t datatype, uint16_t purpose)
     return f;
 }
 
-int fir_add_sample(fir_t *f, uint8_t finger, const uint8_t *data, uint32_t len)
+void fir_add_sample(fir_t *f, uint8_t finger, const uint8_t *data, uint32_t len)
 {
     f->samples = realloc(f->samples, sizeof(sample_t) * (f->nsamples + 1));
     sample_t *x = &f->samples[f->nsamples++];
@@ -60,7 +60,6 @@ int fir_add_sample(fir_t *f, uint8_t finger, const uint8_t *data, uint32_t len)
     x->len = len;
     x->data = malloc(len ? len : 1);
     memcpy(x->data, data, len);
-    return 1;
 }
 
 static void fir_set_payload(fir_t *f, const uint8_t *data, uint32_t len)

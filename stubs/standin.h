@@ -154,7 +154,7 @@ uint32_t sb_free_member(void *owner, size_t offset);
 
 /* fir.c: the fingerprint model, shared by export.c and fastsearch.c. */
 fir_t *fir_create(uint32_t session, uint16_t datatype, uint16_t purpose);
-int fir_add_sample(fir_t *f, uint8_t finger, const uint8_t *data, uint32_t len);
+void fir_add_sample(fir_t *f, uint8_t finger, const uint8_t *data, uint32_t len);
 uint32_t fir_input(session_t *s, const INPUT_FIR *in, fir_t **out);
 void fir_release(fir_t *f);
 uint32_t similarity(const uint8_t *a, const uint8_t *b);

@@ -134,11 +134,7 @@ namespace RALTATRA.SDK.UCBioBSP
             [DllImport("UCBioBSP.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "UCBioAPI_TemplateToFIR")]
             static extern unsafe UInt32 UCBioAPI_TemplateToFIR(UInt32 hHandle, byte* pFDxData, UInt32 nFDxDataSize, UInt32 nFDxDataType, UInt16 nPurpose, UInt32* phProcessedFIR);
 
-            /// <summary>
-            /// The managed name differs from the native entry point it is bound to; EntryPoint
-            /// decides which export is called.
-            /// </summary>
-            [DllImport("UCBioBSP.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "UCBioAPI_TemplateToFIRPEx")]
+            [DllImport("UCBioBSP.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "UCBioAPI_TemplateToFIREx")]
             static extern unsafe UInt32 UCBioAPI_TemplateToFIREx(UInt32 hHandle, byte* pFDxData, UInt32 nFDxDataSize, UInt32 nFDxTemplateSize, UInt32 nFDxDataType, UInt16 nPurpose, UInt32* phProcessedFIR);
 
             [DllImport("UCBioBSP.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "UCBioAPI_ImportDataToFIR")]

@@ -8,7 +8,7 @@
  *   (the most any finger has; a finger with fewer has empty templates, Length 0). Each template is
  *   the sample's 256-byte feature block padded with zeros to the asked size (a TEMPLATE_TYPE
  *   value, else INVALID_TYPE). DefaultFingerID is the first finger.
- * - TemplateToFIR and TemplateToFIRPEx: the buffer holds whole templates of the type's size (Ex:
+ * - TemplateToFIR and TemplateToFIREx: the buffer holds whole templates of the type's size (Ex:
  *   of FDxTemplateSize bytes, at least 256); each one's first 256 bytes become a sample of
  *   finger 0 in a processed FIR of the asked purpose. A size that does not fit: INVALID_TEMPLATE.
  * - ImportDataToFIREx: the EXPORT_DATA's non-empty templates (at least 256 bytes, else
@@ -133,8 +133,8 @@ API uint32_t UCBioAPI_TemplateToFIR(uint32_t hHandle, const uint8_t *pFDxData, u
     return templates_to_fir(hHandle, pFDxData, nFDxDataSize, nFDxDataType, nFDxDataType, nPurpose, phProcessedFIR);
 }
 
-API uint32_t UCBioAPI_TemplateToFIRPEx(uint32_t hHandle, const uint8_t *pFDxData, uint32_t nFDxDataSize, uint32_t nFDxTemplateSize,
-                                       uint32_t nFDxDataType, uint16_t nPurpose, uint32_t *phProcessedFIR)
+API uint32_t UCBioAPI_TemplateToFIREx(uint32_t hHandle, const uint8_t *pFDxData, uint32_t nFDxDataSize, uint32_t nFDxTemplateSize,
+                                      uint32_t nFDxDataType, uint16_t nPurpose, uint32_t *phProcessedFIR)
 {
     return templates_to_fir(hHandle, pFDxData, nFDxDataSize, nFDxTemplateSize, nFDxDataType, nPurpose, phProcessedFIR);
 }

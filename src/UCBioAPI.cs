@@ -636,7 +636,7 @@ namespace RALTATRA.SDK.UCBioBSP
             UInt32 ResultFIR;
             // Capture always uses the VERIFY purpose and the DEFAULT timeout (-1), with no audit
             // data or window option.
-            ret = UCBioAPI_Capture(m_hUCBioBSP, Convert.ToUInt16(Type.FIR_PURPOSE.VERIFY), &ResultFIR, Convert.ToInt32(Type.TIMEOUT.DEFAULT), null, null);
+            ret = UCBioAPI_Capture(m_hUCBioBSP, Convert.ToUInt16(Type.FIR_PURPOSE.VERIFY), &ResultFIR, Type.TIMEOUT.DEFAULT, null, null);
             // A handle object is created only on success, so callers get null when the capture
             // failed.
             if (ret == 0)
@@ -1568,7 +1568,7 @@ namespace RALTATRA.SDK.UCBioBSP
         {
             // The no-argument enroll passes no stored template, the DEFAULT timeout and no audit
             // data or window option.
-            return Enroll_Core(null, out NewTemplate, Payload, (int)Type.TIMEOUT.DEFAULT, null, null);
+            return Enroll_Core(null, out NewTemplate, Payload, Type.TIMEOUT.DEFAULT, null, null);
         }
 
         /// <summary>
@@ -1724,7 +1724,7 @@ namespace RALTATRA.SDK.UCBioBSP
             newINPUT_FIR.InputFIR.FIRinBSP = StoredTemplate;
 
             // Verify without options uses the DEFAULT timeout (-1) and no audit data or window.
-            ret = Verify_Core((StoredTemplate != null) ? newINPUT_FIR : null, out Result, Payload, (int)Type.TIMEOUT.DEFAULT, null, null);
+            ret = Verify_Core((StoredTemplate != null) ? newINPUT_FIR : null, out Result, Payload, Type.TIMEOUT.DEFAULT, null, null);
             return ret;
         }
 
@@ -1742,7 +1742,7 @@ namespace RALTATRA.SDK.UCBioBSP
             newINPUT_FIR.Form = Type.INPUT_FIR_FORM.FULLFIR;
             newINPUT_FIR.InputFIR.FIR = StoredTemplate;
 
-            ret = Verify_Core((StoredTemplate != null) ? newINPUT_FIR : null, out Result, Payload, (int)Type.TIMEOUT.DEFAULT, null, null);
+            ret = Verify_Core((StoredTemplate != null) ? newINPUT_FIR : null, out Result, Payload, Type.TIMEOUT.DEFAULT, null, null);
             return ret;
         }
 
@@ -1760,7 +1760,7 @@ namespace RALTATRA.SDK.UCBioBSP
             newINPUT_FIR.Form = Type.INPUT_FIR_FORM.TEXTENCODE;
             newINPUT_FIR.InputFIR.TextFIR = StoredTemplate;
 
-            ret = Verify_Core((StoredTemplate != null) ? newINPUT_FIR : null, out Result, Payload, (int)Type.TIMEOUT.DEFAULT, null, null);
+            ret = Verify_Core((StoredTemplate != null) ? newINPUT_FIR : null, out Result, Payload, Type.TIMEOUT.DEFAULT, null, null);
             return ret;
         }
 
@@ -1775,7 +1775,7 @@ namespace RALTATRA.SDK.UCBioBSP
         {
             UInt32 ret = 0;
             // The caller's INPUT_FIR, including a null one, goes through unwrapped.
-            ret = Verify_Core(StoredTemplate, out Result, Payload, (int)Type.TIMEOUT.DEFAULT, null, null);
+            ret = Verify_Core(StoredTemplate, out Result, Payload, Type.TIMEOUT.DEFAULT, null, null);
             return ret;
         }
 

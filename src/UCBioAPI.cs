@@ -639,7 +639,7 @@ namespace RALTATRA.SDK.UCBioBSP
             ret = UCBioAPI_Capture(m_hUCBioBSP, Convert.ToUInt16(Type.FIR_PURPOSE.VERIFY), &ResultFIR, Type.TIMEOUT.DEFAULT, null, null);
             // A handle object is created only on success, so callers get null when the capture
             // failed.
-            if (ret == 0)
+            if (ret == Error.NONE)
             {
                 // The HFIR now owns the native handle and frees it in its finalizer.
                 CapturedFIR = new Type.HFIR(ResultFIR);

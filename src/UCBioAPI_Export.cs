@@ -337,7 +337,7 @@ namespace RALTATRA.SDK.UCBioBSP
                 // FDxTemplateSize is passed separately from the buffer length, so one buffer can
                 // hold several templates of that size.
                 ret = UCBioAPI_TemplateToFIREx(m_hUCBioBSP, ptrFDxData, (UInt32)FDxData.Length, FDxTemplateSize, (UInt32)FDxDataType, (UInt16)Purpose, &Handle);
-                if (ret == 0)
+                if (ret == Error.NONE)
                 {
                     ProcessedFIR = new Type.HFIR(Handle);
                 }

@@ -259,7 +259,6 @@ namespace RALTATRA.SDK.UCBioBSP
         {
             UInt32 ret = 0;
             Type.INIT_INFO_0 info;
-            info = new Type.INIT_INFO_0();
             // Copies the caller's struct by value, so forcing StructureType to 0 does not change
             // the caller's copy.
             info = InitInfo;
@@ -433,7 +432,6 @@ namespace RALTATRA.SDK.UCBioBSP
         {
             UInt32 ret = 0;
             Type.DEVICE_INFO_0 info;
-            info = new Type.DEVICE_INFO_0();
             info = DeviceInfo;
             // Overwritten on the local copy so a caller-set type cannot make the native side write
             // a different layout.

@@ -252,7 +252,6 @@ namespace RALTATRA.SDK.UCBioBSP
             {
                 UInt32 ret = 0;
                 INIT_INFO_0 info;
-                info = new INIT_INFO_0();
                 info = InitInfo0;
                 // Forced to 0 on the local copy; any other StructureType from the caller is
                 // ignored.

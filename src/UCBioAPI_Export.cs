@@ -147,7 +147,7 @@ namespace RALTATRA.SDK.UCBioBSP
             static extern unsafe UInt32 UCBioAPI_FreeExportData(_UCBioAPI_EXPORT_DATA* pExportData);
 
             [DllImport("UCBioBSP.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "UCBioAPI_ImportBioAPIOpaqueToFIRHandle")]
-            static extern unsafe UInt32 UCBioAPI_ImportBioAPIOpaqueToFIRHandle(UInt32 hHandle, byte* pBioAPIOpaqueData, UInt32* phFIR, void* oReserved);
+            static extern unsafe UInt32 UCBioAPI_ImportBioAPIOpaqueToFIRHandle(UInt32 hHandle, byte* pBioAPIOpaqueData, UInt32* phFIR, void* pReserved);
 
             [DllImport("UCBioBSP.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "UCBioAPI_AuditFIRToImage")]
             static extern unsafe UInt32 UCBioAPI_AuditFIRToImage(UInt32 hHandle, _UCBioAPI_INPUT_FIR* piAuditFIR, _UCBioAPI_EXPORT_AUDIT_DATA* pExportAuditData);
